@@ -251,6 +251,14 @@ public class PlayerController : Player {
 	}
     #endregion
 
+	/// <summary>
+	/// Sent by TraficController when the fleeing car is caught; completes its challenge.
+	/// </summary>
+	public void ThiefCaptured()
+	{
+		GameObject.FindWithTag("Thief").GetComponent<ChallengeExecutionManager>().completeChallenge();
+	}
+
 	private void UpdateJoystickQuest(){
 		SingletonForScripts<ChallengeManager>.Instance.UpdateTutorial (1);
 	}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// On the Manager. Moves the main camera to a challenge area's view (the children of the object
+/// tagged CameraPositions, in area order), to the tutorial thief, and back to where it started.
+/// </summary>
+public class CameraPositionController : SingletonForScripts<CameraPositionController>
+{
+	private Vector3 defaultPosition;
+	private Quaternion defaultRotation;
+
+	void Start()
+	{
+		defaultPosition = Camera.main.transform.position;
+		defaultRotation = Camera.main.transform.rotation;
+	}
+
+	public void SetCameraPosition()
+	{
+		Transform view = GameObject.FindWithTag(Tags.cameraPositions).transform.GetChild(Variables.currentChallengeArea);
+		Camera.main.transform.position = view.position;
+		Camera.main.transform.rotation = view.rotation;
+	}
+
+	/// <summary>
+	/// Turns the camera to look at the tutorial thief.
+	/// </summary>
+	public void SetTutorialCamera()
+	{
+		Transform thief = FindObjectOfType<TutorialThiefController>().transform;
+		Transform cameraTransform = Camera.main.transform;
+		cameraTransform.rotation = Quaternion.LookRotation(thief.position - cameraTransform.position);
+	}
+
+	public void ResetCamera()
+	{
+		Camera.main.transform.position = defaultPosition;
+		Camera.main.transform.rotation = defaultRotation;
+	}
+}

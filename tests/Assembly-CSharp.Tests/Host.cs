@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Builds the few objects a script looks up, as a scene or prefab would hold them, on a fresh engine.
+public abstract class HostTest
+{
+	protected HostTest()
+	{
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "dog-tests", Guid.NewGuid().ToString()));
+		EngineHost.Reset();
+		UserPrefs.Load();
+		UserPrefs.isAmazonBuild = false;
+		UserPrefs.isBannerAdsCreated = false;
+		Variables.Reset();
+		Variables.rateCount = 0;
+		Variables.neverRateUs = false;
+		InAppBilling.AnswerPaidForTests(false);
+		MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.NONE;
+		GameAnalytics.DesignEvents.Clear();
+	}
+
+	protected static GameObject Make(string name, string tag = "Untagged", GameObject parent = null)
+	{
+		GameObject go = new GameObject(name) { tag = tag };
+		if (parent != null)
+			go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	protected static T Make<T>(string name, string tag = "Untagged", GameObject parent = null) where T : Component => Make(name, tag, parent).AddComponent<T>();
+
+	// An empty prefab registered under the path; what is added to it stays out of the scene.
+	protected static GameObject Prefab(string path, string tag = "Untagged")
+	{
+		GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1)) { tag = tag };
+		EngineHost.AddResource(path, prefab);
+		return prefab;
+	}
+
+	protected static Text Label(string name, string tag = "Untagged", GameObject parent = null) => Make<Text>(name, tag, parent);
+
+	protected static Sprite Sprite(string name) => new Sprite { name = name };
+
+	// The Referrer prefab with the named sprites.
+	protected static void Referrer(params string[] names)
+	{
+		GameObject prefab = Prefab("Referrer", "Referrer");
+		prefab.AddComponent<ReferenceScript>().sprites = Array.ConvertAll(names, Sprite);
+	}
+
+	// The SoundManager with its clips, as the menu scene holds it.
+	protected static SoundManager Sounds()
+	{
+		SoundManager sounds = Make<SoundManager>("SoundManager");
+		sounds.musicClips = new[] { new AudioClip { name = "menu" } };
+		sounds.otherSounds = Array.ConvertAll(new[] { "click", "complete", "mainmenu", "attack", "run" }, n => new AudioClip { name = n });
+		sounds.collectibleSounds = new[] { new AudioClip { name = "coin" } };
+		sounds.humanSounds = new AudioClip[4];
+		return sounds;
+	}
+
+	protected static T Click<T>(string name, string tag = "Untagged", GameObject parent = null) where T : MonoBehaviour => Make<T>(name, tag, parent);
+}
