@@ -99,11 +99,15 @@ public class GameManager : SingeltonBase<GameManager>
 		ShowPopup("uGUIMenus/LevelThankyou");
 	}
 
-	// The number written just before or just after the currency's name in the product id.
+	// The number written just after the currency's name in the product id, else just before it.
 	private int PackAmount(string productId, string currency)
 	{
-		Match amount = Regex.Match(productId, "(\\d+)" + currency + "|" + currency + "(\\d+)");
-		return amount.Success ? int.Parse(amount.Groups[1].Value + amount.Groups[2].Value) : 0;
+		Match amount = Regex.Match(productId, currency + "(\\d+)");
+		if (!amount.Success)
+		{
+			amount = Regex.Match(productId, "(\\d+)" + currency);
+		}
+		return amount.Success ? int.Parse(amount.Groups[1].Value) : 0;
 	}
 
 	private void ShowPopup(string path)

@@ -64,5 +64,40 @@ public abstract class HostTest
 		return sounds;
 	}
 
-	protected static T Click<T>(string name, string tag = "Untagged", GameObject parent = null) where T : MonoBehaviour => Make<T>(name, tag, parent);
+	// The script on the active object of that name, as a click on it would reach it.
+	protected static T On<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	protected static GameManager Game => GameManager.Instance;
+
+	// The HUD with the parts EventHandler looks up.
+	protected static EventHandler Hud()
+	{
+		GameObject hud = Make("Hud", "Hud");
+		Label("lbl_CoinsHUD", parent: hud);
+		Label("lbl_GemsHUD", "lbl_GemsHUD", hud);
+		Label("lbl_TimeHUD", parent: Make("bg_Time", parent: hud));
+		Label("lbl_EventDescription", parent: Make("bg_Event", parent: hud));
+		foreach (string part in new[] { "Radar", "RadarTutorial", "PlayerHealthBar", "AttackCallout", "btn_Attack" })
+			Make(part, parent: hud);
+		return hud.AddComponent<EventHandler>();
+	}
+
+	protected static GameObject Manager()
+	{
+		GameObject manager = Make("Manager", "Manager");
+		manager.AddComponent<PauseResume>();
+		return manager;
+	}
+
+	// The quest-complete popup, with the reward labels AdsManager fills in.
+	protected static GameObject QuestCompletePrefab()
+	{
+		GameObject popup = Prefab("uGUIMenus/QuestComplete", "QuestComplete");
+		GameObject earnings = Make("Earnings", parent: popup);
+		Label("amount", parent: Make("coins", parent: earnings));
+		Label("amount", parent: Make("gems", parent: earnings));
+		return popup;
+	}
+
+	protected static string Reward(string currency) => GameObject.FindWithTag("QuestComplete").transform.Find("Earnings/" + currency + "/amount").GetComponent<Text>().text;
 }
