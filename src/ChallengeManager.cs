@@ -243,7 +243,8 @@ public class ChallengeManager : SingletonForScripts <ChallengeManager>
 	public void DestroyQuestPrefabs()
 	{
 		// Uses the current area and challenge ID, so call it before either one changes.
-		string goToDestroy = questSetup[Variables.currentChallengeArea][Variables.selectedChallengeID].name;
+		// The quest was instantiated, so its copy carries Unity's "(Clone)" suffix.
+		string goToDestroy = questSetup[Variables.currentChallengeArea][Variables.selectedChallengeID].name + "(Clone)";
 		Destroy(GameObject.Find(goToDestroy));
 	}
 	

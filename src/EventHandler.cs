@@ -169,10 +169,10 @@ public class EventHandler : MonoBehaviour
 		iTween.PunchScale(attackButton, new Vector3(0.5f, 0.5f, 0.5f), 1f);
 	}
 
-	// Shown as m:ss.
+	// Shown as m:ss, whole seconds rounded up (less the frames' rounding error).
 	private void ShowTime()
 	{
-		int seconds = Mathf.CeilToInt(timeLeft);
+		int seconds = Mathf.CeilToInt(timeLeft - 0.001f);
 		timeLabel.text = (seconds / 60) + ":" + (seconds % 60).ToString("00");
 	}
 }

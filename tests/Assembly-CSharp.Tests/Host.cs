@@ -77,8 +77,10 @@ public abstract class HostTest
 		Label("lbl_GemsHUD", "lbl_GemsHUD", hud);
 		Label("lbl_TimeHUD", parent: Make("bg_Time", parent: hud));
 		Label("lbl_EventDescription", parent: Make("bg_Event", parent: hud));
-		foreach (string part in new[] { "Radar", "RadarTutorial", "PlayerHealthBar", "AttackCallout", "btn_Attack" })
+		foreach (string part in new[] { "Radar", "PlayerHealthBar", "btn_Attack" })
 			Make(part, parent: hud);
+		Make("RadarTutorial", parent: hud).SetActive(false);
+		Make("AttackCallout", parent: hud).SetActive(false);
 		return hud.AddComponent<EventHandler>();
 	}
 
@@ -97,6 +99,41 @@ public abstract class HostTest
 		Label("amount", parent: Make("coins", parent: earnings));
 		Label("amount", parent: Make("gems", parent: earnings));
 		return popup;
+	}
+
+	// The game scene as ChallengeManager needs it: HUD, Manager, camera views, hint arrow, the dog with
+	// its joystick, tutorial areas and one quest prefab per challenge (objective id = its index).
+	protected static ChallengeManager Gameplay()
+	{
+		Make<Camera>("Camera", "MainCamera");
+		Hud();
+		Manager().AddComponent<CameraPositionController>();
+		Make("DefaultPosition", "DefaultPosition").transform.position = new Vector3(5f, 0f, 5f);
+		GameObject views = Make("CameraPositions", "CameraPositions");
+		for (int i = 0; i < 10; i++)
+			Make("View" + i, parent: views).transform.position = new Vector3(i * 10f, 20f, 0f);
+		Make<ArrowDirectionController>("Arrow", parent: Make("AlignedArrow", "AlignedArrow")).gameObject.SetActive(false);
+		Make<EasyMobileJoystick>("Joystick", "Joystick");
+		GameObject dog = Make("Dog", "Player");
+		dog.AddComponent<Rigidbody>();
+		dog.AddComponent<Animator>();
+		dog.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
+		dog.AddComponent<PlayerPosition>();
+		dog.AddComponent<PlayerAnimationEventController>();
+		dog.AddComponent<PlayerController>().mouth = Make("Mouth", parent: dog).transform;
+		ChallengeManager challenges = Make<ChallengeManager>("ChallengeManager");
+		challenges.challengeAreas = Make("ChallengeAreas");
+		challenges.tutorialAreas = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+			(challenges.tutorialAreas[i] = Make("TutorialArea" + i)).SetActive(false);
+		for (int area = 0; area < 10; area++)
+		{
+			GameObject[] quests = new GameObject[Constants.CHALLENGE_COINS[area].Length];
+			for (int i = 0; i < quests.Length; i++)
+				(quests[i] = Prefab("Quests/Quest" + area + "_" + i, "Quest")).AddComponent<ChallengeExecutionManager>().objectiveID = i;
+			typeof(ChallengeManager).GetField("quest" + (area + 1) + "Area").SetValue(challenges, quests);
+		}
+		return challenges;
 	}
 
 	protected static string Reward(string currency) => GameObject.FindWithTag("QuestComplete").transform.Find("Earnings/" + currency + "/amount").GetComponent<Text>().text;
