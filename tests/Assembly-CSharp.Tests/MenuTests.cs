@@ -331,4 +331,71 @@ public class MenuTests : HostTest
 		EngineHost.Step();
 		Assert.False(sounds.musicSource.isPlaying);
 	}
+
+	[Fact]
+	public void AdsDoWhatEachStateAsks()
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			AdsManager ads = SingeltonBase<AdsManager>.Instance;
+			UserPrefs.isAmazonBuild = true;
+			UserPrefs.totalCoins = 40;
+			UserPrefs.Save();
+			UserPrefs.totalCoins = 0;
+			ads.DisplayAd();
+			Assert.Equal(40, UserPrefs.totalCoins);
+			UserPrefs.totalCoins = 7;
+			ads.DisplayAd();
+			Assert.Equal(7, UserPrefs.totalCoins);
+
+			UserPrefs.isAmazonBuild = false;
+			Game.ChangeState(State.PAUSED);
+			ads.DisplayAd();
+			Assert.Contains("ShowInterstitialAd", log.ToString());
+			ads.RequestForMopubAd();
+			Assert.Equal(MoPubManager.INTERSTITIAL_STATES.LOADING, MoPubManager.INTERSTITIAL_AD_STATE);
+			ads.gameObject.SendMessage("showBannnerAds");
+			ads.gameObject.SendMessage("showBannnerAds");
+			Assert.Single(log.ToString().Split('\n'), line => line.Contains("CreateBanner"));
+
+			ads.removeAds();
+			UserPrefs.isIgnoreAds = false;
+			UserPrefs.Load();
+			Assert.True(UserPrefs.isIgnoreAds);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+	}
+
+	[Fact]
+	public void QuestEndPopupsPayTheAreaRewardAndFailOnlyOnce()
+	{
+		Hud();
+		QuestCompletePrefab();
+		EngineHost.Step();
+		Variables.currentChallengeArea = 2;
+		Variables.selectedChallengeID = 4;
+		SingeltonBase<AdsManager>.Instance.ShowLevelEndOrCategoryAd();
+		Assert.Equal("150", Reward("coins"));
+		Assert.Equal("3", Reward("gems"));
+		Assert.Equal("150", GameObject.Find("lbl_CoinsHUD").GetComponent<Text>().text);
+		Assert.Equal("3", GameObject.FindWithTag("lbl_GemsHUD").GetComponent<Text>().text);
+		UserPrefs.Load();
+		Assert.Equal(300, UserPrefs.totalScore);
+		UnityEngine.Object.Destroy(GameObject.FindWithTag("QuestComplete"));
+		EngineHost.Step();
+
+		SingeltonBase<AdsManager>.Instance.ShowLevelEndOrCategoryAdOnFail();
+		SingeltonBase<AdsManager>.Instance.ShowLevelEndOrCategoryAdOnFail();
+		Assert.True(SingeltonBase<AdsManager>.Instance.isLevelFail);
+		UnityEngine.Object.Destroy(GameObject.FindWithTag("QuestComplete"));
+		EngineHost.Step();
+		Assert.Null(GameObject.FindWithTag("QuestComplete"));
+		Assert.Equal(150, UserPrefs.totalCoins);
+	}
 }
