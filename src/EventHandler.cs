@@ -51,11 +51,6 @@ public class EventHandler : MonoBehaviour
 		attackButton = transform.Find("btn_Attack").gameObject;
 	}
 
-	void Start()
-	{
-		UpdateLabels();
-	}
-
 	/// <summary>
 	/// Counts the challenge time down while play runs; at zero the challenge fails.
 	/// </summary>

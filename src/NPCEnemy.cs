@@ -60,11 +60,10 @@ public class NPCEnemy : MonoBehaviour {
         MoveTowards(wayPoints[wayPointIndex].position - NPCTransform.position, runSpeed);
     }
 
+    // Running through the gate is a run toward the waypoint.
     public void GatethroughRun()
     {
-        NPCAnim.LocomotionAnimation();
-        NPCAnim.SetLocomotionSpeed(1.0f);
-        MoveTowards(wayPoints[wayPointIndex].position - NPCTransform.position, runSpeed);
+        NavigateRun();
     }
 
     public void RunAwayFromPlayer()

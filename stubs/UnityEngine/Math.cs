@@ -9,8 +9,6 @@ namespace UnityEngine
 		public float x, y;
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-
-		public override string ToString() => "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")";
 	}
 
 	public struct Vector3
@@ -43,9 +41,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1E-05f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -171,8 +167,6 @@ namespace UnityEngine
 			Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0f) * Inverse(q);
 			return new Vector3(r.x, r.y, r.z);
 		}
-
-		public override string ToString() => eulerAngles.ToString();
 	}
 
 	public static class Mathf
@@ -180,7 +174,6 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Clamp01(float value) => Math.Max(0f, Math.Min(1f, value));
 		public static float Sin(float f) => (float)Math.Sin(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	}
 
@@ -188,9 +181,8 @@ namespace UnityEngine
 	{
 		static readonly System.Random generator = new System.Random();
 
-		// The upper bound is excluded for ints, included for floats.
+		// The upper bound is excluded.
 		public static int Range(int min, int max) => min < max ? generator.Next(min, max) : min;
-		public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
 	}
 
 	public struct Color

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -226,10 +225,7 @@ public class ActionTests : HostTest
 	public void TutorialThiefLeadsTheLastStepsOnItsTimers()
 	{
 		ChallengeManager challenges = Gameplay();
-		GameObject thief = Make("TutorialThief");
-		thief.AddComponent<Animator>();
-		thief.AddComponent<Rigidbody>();
-		thief.AddComponent<TutorialThiefController>().wayPoints = new[] { Touch("WayPoint", "Untagged").transform, Touch("WayPoint", "Untagged").transform };
+		GameObject thief = TutorialThief();
 		EngineHost.Run(2f);
 		challenges.UpdateTutorial(0);
 		challenges.UpdateTutorial(1);
@@ -353,25 +349,14 @@ public class ActionTests : HostTest
 	[Fact]
 	public void OnScreenButtonPrintsOnlyWhenClickedAndArrowtesterCallsNothing()
 	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Make<Listener>("Listener");
-			Make<Arrowtester>("Arrowtester");
-			EngineHost.ClickGui(new Vector2(600f, 600f));
-			EngineHost.Run(0.1f);
-			Assert.DoesNotContain("You clicked", log.ToString());
-			EngineHost.ClickGui(new Vector2(100f, 100f));
-			EngineHost.Run(0.1f);
-			Assert.Single(log.ToString().Split('\n'), line => line.Contains("You clicked the button!"));
-			Assert.DoesNotContain("Sum", log.ToString());
-			Assert.DoesNotContain("Subtract", log.ToString());
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		Make<Listener>("Listener");
+		Make<Arrowtester>("Arrowtester");
+		EngineHost.ClickGui(new Vector2(600f, 600f));
+		Assert.DoesNotContain("You clicked", Logged(() => EngineHost.Run(0.1f)));
+		EngineHost.ClickGui(new Vector2(100f, 100f));
+		string log = Logged(() => EngineHost.Run(0.1f));
+		Assert.Single(log.Split('\n'), line => line.Contains("You clicked the button!"));
+		Assert.DoesNotContain("Sum", log);
+		Assert.DoesNotContain("Subtract", log);
 	}
 }

@@ -12,10 +12,7 @@ public class GameplayTests : HostTest
 	public void TutorialRunsStepByStepAndIsSkippedOnceFinished()
 	{
 		ChallengeManager challenges = Gameplay();
-		GameObject thief = Make("TutorialThief");
-		thief.AddComponent<Animator>();
-		thief.AddComponent<Rigidbody>();
-		thief.AddComponent<TutorialThiefController>();
+		GameObject thief = TutorialThief();
 		thief.transform.position = new Vector3(0f, 0f, 10f);
 		Transform dog = GameObject.FindWithTag("Player").transform;
 		dog.position = new Vector3(1f, 0f, 1f);

@@ -64,6 +64,32 @@ public abstract class HostTest
 		return sounds;
 	}
 
+	// What the run printed to the console, where the engine and the stand-ins log.
+	protected static string Logged(Action run)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	protected static GameObject TutorialThief()
+	{
+		GameObject thief = Make("TutorialThief");
+		thief.AddComponent<Animator>();
+		thief.AddComponent<Rigidbody>();
+		thief.AddComponent<TutorialThiefController>().wayPoints = new[] { Make<BoxCollider>("WayPoint").transform, Make<BoxCollider>("WayPoint").transform };
+		return thief;
+	}
+
 	// The script on the active object of that name, as a click on it would reach it.
 	protected static T On<T>(string name) => GameObject.Find(name).GetComponent<T>();
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -335,41 +334,29 @@ public class MenuTests : HostTest
 	[Fact]
 	public void AdsDoWhatEachStateAsks()
 	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			AdsManager ads = SingeltonBase<AdsManager>.Instance;
-			UserPrefs.isAmazonBuild = true;
-			UserPrefs.totalCoins = 40;
-			UserPrefs.Save();
-			UserPrefs.totalCoins = 0;
-			ads.DisplayAd();
-			Assert.Equal(40, UserPrefs.totalCoins);
-			UserPrefs.totalCoins = 7;
-			ads.DisplayAd();
-			Assert.Equal(7, UserPrefs.totalCoins);
+		AdsManager ads = SingeltonBase<AdsManager>.Instance;
+		UserPrefs.isAmazonBuild = true;
+		UserPrefs.totalCoins = 40;
+		UserPrefs.Save();
+		UserPrefs.totalCoins = 0;
+		ads.DisplayAd();
+		Assert.Equal(40, UserPrefs.totalCoins);
+		UserPrefs.totalCoins = 7;
+		ads.DisplayAd();
+		Assert.Equal(7, UserPrefs.totalCoins);
 
-			UserPrefs.isAmazonBuild = false;
-			Game.ChangeState(State.PAUSED);
-			ads.DisplayAd();
-			Assert.Contains("ShowInterstitialAd", log.ToString());
-			ads.RequestForMopubAd();
-			Assert.Equal(MoPubManager.INTERSTITIAL_STATES.LOADING, MoPubManager.INTERSTITIAL_AD_STATE);
-			ads.gameObject.SendMessage("showBannnerAds");
-			ads.gameObject.SendMessage("showBannnerAds");
-			Assert.Single(log.ToString().Split('\n'), line => line.Contains("CreateBanner"));
+		UserPrefs.isAmazonBuild = false;
+		Game.ChangeState(State.PAUSED);
+		Assert.Contains("ShowInterstitialAd", Logged(ads.DisplayAd));
+		ads.RequestForMopubAd();
+		Assert.Equal(MoPubManager.INTERSTITIAL_STATES.LOADING, MoPubManager.INTERSTITIAL_AD_STATE);
+		string log = Logged(() => { ads.gameObject.SendMessage("showBannnerAds"); ads.gameObject.SendMessage("showBannnerAds"); });
+		Assert.Single(log.Split('\n'), line => line.Contains("CreateBanner"));
 
-			ads.removeAds();
-			UserPrefs.isIgnoreAds = false;
-			UserPrefs.Load();
-			Assert.True(UserPrefs.isIgnoreAds);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		ads.removeAds();
+		UserPrefs.isIgnoreAds = false;
+		UserPrefs.Load();
+		Assert.True(UserPrefs.isIgnoreAds);
 	}
 
 	[Fact]
