@@ -12,6 +12,17 @@ public class PlayerAnimationEventController : MonoBehaviour {
     }
 
     /// <summary>
+    /// A thief touching the dog becomes the victim of its next jump attack.
+    /// </summary>
+    void OnTriggerEnter(Collider obj)
+    {
+        if (obj.GetComponent<ThiefController>() != null || obj.GetComponent<TutorialThiefController>() != null)
+        {
+            victim = obj.gameObject;
+        }
+    }
+
+    /// <summary>
     /// Jump animation event. It catches the victim only within 0.0275 units, using the thief type
     /// that matches tutorial state.
     /// </summary>

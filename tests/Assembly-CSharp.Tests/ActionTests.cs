@@ -198,7 +198,7 @@ public class ActionTests : HostTest
 		EngineHost.Step();
 		ThiefController thief = UnityEngine.Object.FindObjectOfType<ThiefController>();
 		Animator animator = thief.GetComponent<Animator>();
-		Dog.GetComponent<PlayerAnimationEventController>().victim = thief.gameObject;
+		Dog.gameObject.SendMessage("OnTriggerEnter", thief.gameObject.AddComponent<BoxCollider>());
 
 		thief.transform.position = new Vector3(0f, 0f, 0.03f);
 		Dog.GetComponent<PlayerAnimationEventController>().onJumpAttack();
@@ -236,7 +236,7 @@ public class ActionTests : HostTest
 		Assert.Contains("Tutorial:AttackNow", GameAnalytics.DesignEvents);
 
 		thief.transform.position = new Vector3(0f, 0f, 0.01f);
-		Dog.GetComponent<PlayerAnimationEventController>().victim = thief;
+		Dog.gameObject.SendMessage("OnTriggerEnter", thief.AddComponent<BoxCollider>());
 		Dog.GetComponent<PlayerAnimationEventController>().onJumpAttack();
 		EngineHost.Run(1.1f);
 		Assert.Equal(4, Variables.selectedTutorialID);
