@@ -11,15 +11,17 @@ public class CameraPositionController : SingletonForScripts<CameraPositionContro
 
 	void Start()
 	{
-		defaultPosition = Camera.main.transform.position;
-		defaultRotation = Camera.main.transform.rotation;
+		Transform cameraTransform = Camera.main.transform;
+		defaultPosition = cameraTransform.position;
+		defaultRotation = cameraTransform.rotation;
 	}
 
 	public void SetCameraPosition()
 	{
 		Transform view = GameObject.FindWithTag(Tags.cameraPositions).transform.GetChild(Variables.currentChallengeArea);
-		Camera.main.transform.position = view.position;
-		Camera.main.transform.rotation = view.rotation;
+		Transform cameraTransform = Camera.main.transform;
+		cameraTransform.position = view.position;
+		cameraTransform.rotation = view.rotation;
 	}
 
 	/// <summary>
@@ -34,7 +36,8 @@ public class CameraPositionController : SingletonForScripts<CameraPositionContro
 
 	public void ResetCamera()
 	{
-		Camera.main.transform.position = defaultPosition;
-		Camera.main.transform.rotation = defaultRotation;
+		Transform cameraTransform = Camera.main.transform;
+		cameraTransform.position = defaultPosition;
+		cameraTransform.rotation = defaultRotation;
 	}
 }
