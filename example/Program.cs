@@ -29,7 +29,6 @@ static class Program
 		Prefab("Referrer", "Referrer").AddComponent<ReferenceScript>().sprites = Array.ConvertAll(
 			new[] { "sound-on", "sound-off", "music-on", "music-off" }, name => new Sprite { name = name });
 
-		UserPrefs.Load();
 		Application.LoadLevel("MenuScene");
 		EngineHost.Run(3f);
 		Show("menu scene started");

@@ -111,6 +111,7 @@ public class CoinLevel1 : Coin
 			// later save.
 			UserPrefs.totalCoins += currencyValue;
 			UserPrefs.Save();
+			GameObject.FindWithTag("Hud").GetComponent<EventHandler>().UpdateLabels();
 			Variables.bronzeCoinsCollected++;
 			SingeltonBase<SoundManager>.Instance.playCollectibleSound(0);
 			// Every pickup at a count of six or more asks the manager to spawn bronze coins; the

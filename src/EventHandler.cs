@@ -51,6 +51,12 @@ public class EventHandler : MonoBehaviour
 		attackButton = transform.Find("btn_Attack").gameObject;
 	}
 
+	// The saved totals from the start; UpdateLabels keeps up with them.
+	void Start()
+	{
+		UpdateLabels();
+	}
+
 	/// <summary>
 	/// Counts the challenge time down while play runs; at zero the challenge fails.
 	/// </summary>

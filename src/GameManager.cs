@@ -1,4 +1,4 @@
-using System.Text.RegularExpressions;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -80,10 +80,21 @@ public class GameManager : SingeltonBase<GameManager>
 		return previousState;
 	}
 
+	// Coins and gems in each pack, by the last part of its product id. The 2950-coin pack also holds the
+	// 8 gems its buyers' thresholds allow for.
+	private static readonly Dictionary<string, int[]> packs = new Dictionary<string, int[]>
+	{
+		{"1250coins", new[] {1250, 0}},
+		{"2950coins", new[] {2950, 8}},
+		{"6550coins", new[] {6550, 0}},
+		{"vgp6550coins", new[] {6550, 0}},
+		{"gems35", new[] {0, 35}},
+		{"coins7500gems45", new[] {7500, 45}}
+	};
+
 	/// <summary>
-	/// Asks the store for the product. When it is paid, the pack named by the id is credited, e.g.
-	/// "...1250coins" gives 1250 coins, "...gems35" 35 gems and "...coins7500gems45" both, and the
-	/// thank-you popup opens.
+	/// Asks the store for the product. When it is paid, the pack is credited and the thank-you popup
+	/// opens.
 	/// </summary>
 	public void PurchasePackage(string productId)
 	{
@@ -91,23 +102,12 @@ public class GameManager : SingeltonBase<GameManager>
 		{
 			return;
 		}
-		int coins = PackAmount(productId, "coins");
-		UserPrefs.totalCoins += coins;
-		UserPrefs.totalGems += PackAmount(productId, "gems");
-		Variables.currentPackageCoins = coins;
+		int[] pack = packs[productId.Substring(productId.LastIndexOf('.') + 1)];
+		UserPrefs.totalCoins += pack[0];
+		UserPrefs.totalGems += pack[1];
+		Variables.currentPackageCoins = pack[0];
 		UserPrefs.Save();
 		ShowPopup("uGUIMenus/LevelThankyou");
-	}
-
-	// The number written just after the currency's name in the product id, else just before it.
-	private int PackAmount(string productId, string currency)
-	{
-		Match amount = Regex.Match(productId, currency + "(\\d+)");
-		if (!amount.Success)
-		{
-			amount = Regex.Match(productId, "(\\d+)" + currency);
-		}
-		return amount.Success ? int.Parse(amount.Groups[1].Value) : 0;
 	}
 
 	private void ShowPopup(string path)

@@ -11,10 +11,12 @@ public class MenuManager : SingeltonBase<MenuManager>
 	private GameObject currentMenu;
 
 	/// <summary>
-	/// Shows the main menu. The game state is left as it is, so the main menu can read the previous one.
+	/// Shows the main menu once AdsManager has had its say, which at launch loads the saved settings. The
+	/// game state is left as it is, so the main menu can read the previous one.
 	/// </summary>
 	public void StartMenu()
 	{
+		SingeltonBase<AdsManager>.Instance.DisplayAd();
 		menuIndex = 0;
 		ShowMenu();
 	}

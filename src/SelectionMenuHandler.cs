@@ -895,7 +895,7 @@ public class SelectionMenuHandler : MonoBehaviour {
 				UserPrefs.catData[currCat].unlockedShoes[currShoes] = true;
 			}
 
-			if(requiredCoins > 0) {
+			if(requiredCoins > 0 || requiredGems > 0) {
 				UserPrefs.Save ();
 			}
 

@@ -167,6 +167,8 @@ public class GameplayTests : HostTest
 	[Fact]
 	public void CoinsAreCollectedSavedAndRespawnedAfterSix()
 	{
+		UserPrefs.totalCoins = 450;
+		UserPrefs.Save();
 		Gameplay();
 		SoundManager sounds = Sounds();
 		CollectibleSpawnManager spawner = GameObject.FindWithTag("Manager").AddComponent<CollectibleSpawnManager>();
@@ -180,22 +182,23 @@ public class GameplayTests : HostTest
 		for (int i = 0; i < 6; i++)
 			(coins[i] = (GameObject)Object.Instantiate(spawner.bronzeCoin)).transform.position = new Vector3(i, 0f, 0f);
 		EngineHost.Step();
+		Assert.Equal("450", HudText("lbl_CoinsHUD"));
 		Collider dog = GameObject.FindWithTag("Player").GetComponent<BoxCollider>();
 
 		coins[0].SendMessage("OnTriggerEnter", dog);
-		Assert.Equal(10, UserPrefs.totalCoins);
+		Assert.Equal("460", HudText("lbl_CoinsHUD"));
 		Assert.Equal("coin", sounds.effectsSource.lastOneShot.name);
 		Assert.False(coins[0].activeSelf);
 		UserPrefs.totalCoins = 0;
 		UserPrefs.Load();
-		Assert.Equal(10, UserPrefs.totalCoins);
+		Assert.Equal(460, UserPrefs.totalCoins);
 
 		for (int i = 1; i < 5; i++)
 			coins[i].SendMessage("OnTriggerEnter", dog);
 		Assert.Equal(5, Variables.bronzeCoinsCollected);
 		Assert.NotNull(Object.FindObjectOfType<CoinLevel1>());
 		coins[5].SendMessage("OnTriggerEnter", dog);
-		Assert.Equal(60, UserPrefs.totalCoins);
+		Assert.Equal(510, UserPrefs.totalCoins);
 		Assert.Equal(0, Variables.bronzeCoinsCollected);
 		Assert.Equal(new Vector3(0f, 0f, 50f), Object.FindObjectOfType<CoinLevel1>().transform.position);
 	}

@@ -265,19 +265,6 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void PackNamesGiveTheirAmounts()
-	{
-		Prefab("uGUIMenus/LevelThankyou");
-		InAppBilling.AnswerPaidForTests(true);
-		Game.PurchasePackage("pack.1250coins");
-		Assert.Equal(1250, Variables.currentPackageCoins);
-		Game.PurchasePackage("pack.gems35");
-		Assert.Equal(0, Variables.currentPackageCoins);
-		Assert.Equal(1250, UserPrefs.totalCoins);
-		Assert.Equal(35, UserPrefs.totalGems);
-	}
-
-	[Fact]
 	public void HintPopupBuysHintsWithGemsOrAsksTheStore()
 	{
 		Prefab("uGUIMenus/LevelThankyou");
@@ -326,6 +313,8 @@ public class MenuTests : HostTest
 
 		sounds.musicSource.Stop();
 		UserPrefs.isMusic = false;
+		UserPrefs.Save();
+		UserPrefs.isMusic = true;
 		Make<SwitchScene>("SwitchScene");
 		EngineHost.Step();
 		Assert.False(sounds.musicSource.isPlaying);

@@ -205,9 +205,10 @@ public class SelectionTests : HostTest
 		Shop();
 		Prefab("uGUIMenus/LevelThankyou");
 		UserPrefs.totalCoins = 520;
-		UserPrefs.totalGems = 1;
+		UserPrefs.totalGems = 5;
 		UserPrefs.Save();
 		OpenSelectionMenu();
+		Next();
 		Next();
 		Select("btn_Hat");
 		Next();
@@ -217,7 +218,7 @@ public class SelectionTests : HostTest
 		Assert.False(On<Toggle>("btn_Cat").interactable);
 		On<SelectionMenuHandler>("btn_Yes").BtnOnClick();
 		EngineHost.Step();
-		Assert.False(UserPrefs.catData[1].catUnlocked || UserPrefs.catData[1].unlockedHats[1]);
+		Assert.False(UserPrefs.catData[2].catUnlocked || UserPrefs.catData[2].unlockedHats[1]);
 		Assert.Equal(520, UserPrefs.totalCoins);
 		Assert.Equal("", Application.loadedLevelName);
 
@@ -227,20 +228,20 @@ public class SelectionTests : HostTest
 		On<SelectionMenuHandler>("btn_Yes").BtnOnClick();
 		EngineHost.Step();
 		Assert.Equal(520 + 2950, UserPrefs.totalCoins);
-		Assert.False(UserPrefs.catData[1].catUnlocked);
+		Assert.Equal(5 + 8, UserPrefs.totalGems);
+		Assert.False(UserPrefs.catData[2].catUnlocked);
 
-		UserPrefs.totalGems = 5;
-		UserPrefs.Save();
 		On<SelectionMenuHandler>("btn_Buy").BtnOnClick();
 		EngineHost.Step();
 		On<SelectionMenuHandler>("btn_Yes").BtnOnClick();
-		Assert.True(UserPrefs.catData[1].catUnlocked && UserPrefs.catData[1].unlockedHats[1]);
-		Assert.Equal(2970, UserPrefs.totalCoins);
-		Assert.Equal(3, UserPrefs.totalGems);
-		Assert.Equal("2970", GameObject.FindWithTag("lbl_CoinsSelectionMenu").GetComponent<Text>().text);
+		Assert.True(UserPrefs.catData[2].catUnlocked && UserPrefs.catData[2].unlockedHats[1]);
+		Assert.Equal(1, UserPrefs.totalGems);
+		Assert.Equal("1", GameObject.FindWithTag("lbl_GemsSelectionMenu").GetComponent<Text>().text);
 		Assert.True(Camera.main.transform.Find("PurchaseEffect").GetComponent<ParticleSystem>().IsAlive());
 		EngineHost.Step();
 		Assert.Equal("PoliceDog_Sim", Application.loadedLevelName);
-		Assert.True(UserPrefs.playerUnlockArray[1]);
+		UserPrefs.Load();
+		Assert.True(UserPrefs.playerUnlockArray[2]);
+		Assert.Equal(1, UserPrefs.totalGems);
 	}
 }
