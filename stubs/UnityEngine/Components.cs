@@ -72,13 +72,37 @@ namespace UnityEngine
 		public bool blocksRaycasts { get; set; } = true;
 	}
 
+	// Plays from its creation; one that does not loop is no longer alive once its duration has passed.
 	public class ParticleSystem : Component
 	{
-		bool playing = true;
+		public struct MainModule
+		{
+			internal ParticleSystem system;
 
-		public void Play() => playing = true;
+			public bool loop { get => system.loop; set => system.loop = value; }
+			public float duration { get => system.duration; set => system.duration = value; }
+		}
+
+		bool playing = true, loop = true;
+		float duration = 5f, startTime = Time.time;
+
+		public MainModule main => new MainModule { system = this };
+
+		public void Play()
+		{
+			playing = true;
+			startTime = Time.time;
+		}
+
 		public void Stop() => playing = false;
-		public bool IsAlive() => playing;
+		public bool IsAlive() => playing && (loop || Time.time < startTime + duration);
+
+		internal override Component CopyForClone()
+		{
+			ParticleSystem copy = (ParticleSystem)base.CopyForClone();
+			copy.startTime = Time.time;
+			return copy;
+		}
 	}
 
 	public class Sprite : Object { }
@@ -99,7 +123,8 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip oneShot) => lastOneShot = oneShot;
 	}
 
-	// A table of parameters; a trigger reads as a true bool until it is reset.
+	// A table of parameters; a trigger reads as a true bool in the frame it was set, and the host uses it
+	// up when that frame ends.
 	public class Animator : Behaviour
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -108,7 +133,11 @@ namespace UnityEngine
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetFloat(string name, float value) => parameters[name] = value;
 		public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-		public void SetTrigger(string name) => SetBool(name, true);
+		public void SetTrigger(string name)
+		{
+			SetBool(name, true);
+			EngineHost.triggers.Add((this, name));
+		}
 
 		internal override Component CopyForClone()
 		{

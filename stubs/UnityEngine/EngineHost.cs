@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		internal static readonly List<Timer> invokes = new List<Timer>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		internal static readonly List<(Animator, string)> triggers = new List<(Animator, string)>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
@@ -65,6 +66,9 @@ namespace UnityEngine
 			Each("LateUpdate");
 			Each("OnGUI");
 			guiClick = null;
+			foreach ((Animator animator, string trigger) in triggers)
+				animator.SetBool(trigger, false);
+			triggers.Clear();
 			foreach (Object o in pendingDestroy.ToArray())
 				DestroyNow(o);
 			pendingDestroy.Clear();
@@ -88,6 +92,7 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			invokes.Clear();
 			coroutines.Clear();
+			triggers.Clear();
 			resources.Clear();
 			scenes.Clear();
 			OpenedUrls.Clear();
@@ -221,18 +226,16 @@ namespace UnityEngine
 				coroutine.resumeAt = Time.time + (coroutine.routine.Current is WaitForSeconds wait ? wait.seconds : 0.01);
 		}
 
-		// Instantiate: copies the tree with its components; references inside the tree point at the copies.
+		// Instantiate: copies the tree with its components, its children where they were relative to it;
+		// references inside the tree point at the copies.
 		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CopyTree(source, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue)
-			{
-				copy.transform.position = position.Value;
-				copy.transform.rotation = rotation;
-			}
+			copy.transform.position = position ?? source.transform.position;
+			copy.transform.rotation = position.HasValue ? rotation : source.transform.rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, (Component)pair.Value, map);
@@ -243,8 +246,8 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
 		{
 			GameObject copy = new GameObject(source.name) { tag = source.tag, active = source.active };
-			copy.transform.position = source.transform.position;
-			copy.transform.rotation = source.transform.rotation;
+			copy.transform.localPosition = source.transform.localPosition;
+			copy.transform.localRotation = source.transform.localRotation;
 			copy.transform.localScale = source.transform.localScale;
 			map[source] = copy;
 			map[source.transform] = copy.transform;

@@ -195,10 +195,22 @@ namespace UnityEngine
 
 		internal Transform() { }
 
-		// World values, kept per object: children do not follow their parent.
-		public Vector3 position { get; set; }
-		public Quaternion rotation { get; set; } = Quaternion.identity;
+		// The values relative to the parent; the world ones are made from them through the parents.
+		internal Vector3 localPosition;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
+
+		public Vector3 position
+		{
+			get => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);
+			set => localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
+		}
+
+		public Quaternion rotation
+		{
+			get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
+			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+		}
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
@@ -206,11 +218,16 @@ namespace UnityEngine
 		public Transform parent { get => parentTransform; set => SetParent(value); }
 		public int childCount => children.Count;
 
+		// The child keeps its place in the world.
 		public void SetParent(Transform newParent)
 		{
+			Vector3 worldPosition = position;
+			Quaternion worldRotation = rotation;
 			parentTransform?.children.Remove(this);
 			parentTransform = newParent;
 			newParent?.children.Add(this);
+			position = worldPosition;
+			rotation = worldRotation;
 			EngineHost.Wake(gameObject);
 		}
 
@@ -230,9 +247,16 @@ namespace UnityEngine
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) => rotation = rotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 
+		Vector3 TransformPoint(Vector3 point)
+		{
+			Vector3 inParent = localPosition + localRotation * new Vector3(point.x * localScale.x, point.y * localScale.y, point.z * localScale.z);
+			return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
+		}
+
 		public Vector3 InverseTransformPoint(Vector3 point)
 		{
-			Vector3 local = Quaternion.Inverse(rotation) * (point - position);
+			Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+			Vector3 local = Quaternion.Inverse(localRotation) * (inParent - localPosition);
 			return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
 		}
 	}

@@ -66,10 +66,11 @@ public class ActionTests : HostTest
 		EngineHost.Step();
 		Transform dog = Dog.transform;
 		Stick.position = new Vector2(0f, 1f);
+		Animator animator = Dog.GetComponent<Animator>();
 		Dog.MeleeAttack();
+		Assert.True(animator.GetBool("IsAttack"));
 		EngineHost.Run(1.1f);
 		Assert.Equal(0f, dog.position.z);
-		Assert.True(Dog.GetComponent<Animator>().GetBool("IsAttack"));
 		EngineHost.Run(0.2f);
 		Assert.True(dog.position.z > 0f);
 
@@ -90,6 +91,9 @@ public class ActionTests : HostTest
 		Assert.Equal(0.5f, body.center.y);
 		Assert.True(Dog.GetComponent<Rigidbody>().useGravity);
 		Assert.False(Variables.isPlayerJump);
+		Assert.True(animator.GetBool("IsIdle"));
+		Dog.MeleeAttack();
+		Assert.True(animator.GetBool("IsAttack") && !animator.GetBool("IsIdle"));
 	}
 
 	[Fact]
@@ -109,9 +113,10 @@ public class ActionTests : HostTest
 		bag.SendMessage("OnTriggerEnter", dog);
 		Dog.AttachWithMouth();
 		Assert.Same(bag, Variables.pickedItem);
-		Dog.mouth.position = new Vector3(3f, 1f, 3f);
-		EngineHost.Step();
-		Assert.Equal(new Vector3(3f, 1f, 3f), bag.transform.position);
+		Stick.position = new Vector2(0f, 1f);
+		EngineHost.Run(1f);
+		Assert.True(bag.transform.position.z > 0.05f);
+		Assert.Equal(Dog.mouth.position, bag.transform.position);
 		Dog.DropAtTarget();
 		Assert.Same(bag, Variables.pickedItem);
 		bag.SendMessage("OnTriggerEnter", Touch("DropArea", "Target"));
@@ -210,9 +215,9 @@ public class ActionTests : HostTest
 		Assert.Equal(0.1f, policeman.position.z, 4);
 
 		EngineHost.Run(2.4f);
-		Assert.False(animator.GetBool("IsArrested"));
+		Assert.False(thief.GetComponent<Rigidbody>().useGravity);
 		EngineHost.Run(0.2f);
-		Assert.True(animator.GetBool("IsArrested"));
+		Assert.True(thief.GetComponent<Rigidbody>().useGravity);
 		Assert.True(Vector3.Distance(policeman.position, thief.transform.position) < 0.035f);
 		EngineHost.Run(4.3f);
 		Assert.Equal(0, UserPrefs.currentChallenge1);
@@ -319,11 +324,17 @@ public class ActionTests : HostTest
 	[Fact]
 	public void EffectsRemoveStopAndSpinThemselves()
 	{
-		ParticleSystem sparks = Make<ParticleSystem>("Sparks");
-		sparks.gameObject.AddComponent<DestroyParticles>();
-		GameObject burst = Make("Burst");
-		ParticleSystem child = Make<ParticleSystem>("Child", parent: burst);
-		child.gameObject.AddComponent<DestroyChildParticles>();
+		GameObject sparksPrefab = Prefab("Sparks"), burstPrefab = Prefab("Burst");
+		sparksPrefab.AddComponent<DestroyParticles>();
+		Make<DestroyChildParticles>("Child", parent: burstPrefab);
+		foreach (GameObject oneShot in new[] { sparksPrefab, burstPrefab.transform.GetChild(0).gameObject })
+		{
+			ParticleSystem.MainModule main = oneShot.AddComponent<ParticleSystem>().main;
+			main.loop = false;
+			main.duration = 1.5f;
+		}
+		EngineHost.Run(1f);
+		GameObject sparks = UnityEngine.Object.Instantiate(sparksPrefab), burst = UnityEngine.Object.Instantiate(burstPrefab);
 		ParticleSystem success = Make<ParticleSystem>("Success");
 		success.gameObject.AddComponent<StopParticles>();
 		Transform spin = Make<RotateEffect>("Spin").transform, mark = Make<ExclamationMarkController>("Mark").transform;
@@ -336,9 +347,7 @@ public class ActionTests : HostTest
 		Assert.Contains(Math.Round(spin.eulerAngles.z), new double[] { 60, 300 });
 		Assert.Equal(20f, mark.eulerAngles.y, 2);
 		text.material.color = new Color(0f, 0f, 1f, 1f);
-		sparks.Stop();
-		child.Stop();
-		EngineHost.Step();
+		EngineHost.Run(0.6f);
 		Assert.True(sparks == null && burst == null);
 		Assert.Equal(1f, text.material.color.r);
 		Assert.True(success.IsAlive());
@@ -352,11 +361,11 @@ public class ActionTests : HostTest
 		Make<Listener>("Listener");
 		Make<Arrowtester>("Arrowtester");
 		EngineHost.ClickGui(new Vector2(600f, 600f));
-		Assert.DoesNotContain("You clicked", Logged(() => EngineHost.Run(0.1f)));
-		EngineHost.ClickGui(new Vector2(100f, 100f));
 		string log = Logged(() => EngineHost.Run(0.1f));
-		Assert.Single(log.Split('\n'), line => line.Contains("You clicked the button!"));
+		Assert.DoesNotContain("You clicked", log);
 		Assert.DoesNotContain("Sum", log);
 		Assert.DoesNotContain("Subtract", log);
+		EngineHost.ClickGui(new Vector2(100f, 100f));
+		Assert.Single(Logged(() => EngineHost.Run(0.1f)).Split('\n'), line => line.Contains("You clicked the button!"));
 	}
 }

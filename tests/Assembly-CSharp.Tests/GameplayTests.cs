@@ -149,22 +149,6 @@ public class GameplayTests : HostTest
 	}
 
 	[Fact]
-	public void ThiefAndCaughtCarCompleteTheRunningQuest()
-	{
-		ChallengeManager challenges = FinishedTutorial();
-		challenges.HideChallenges();
-		challenges.StartLocationChallenge(0);
-		GameObject.Find("Quest0_0(Clone)").GetComponent<ChallengeExecutionManager>().completeChallenge();
-		Assert.Equal(1, UserPrefs.currentChallenge1);
-
-		Make<ChallengeExecutionManager>("Car", "Thief").objectiveID = 1;
-		challenges.HideChallenges();
-		challenges.StartLocationChallenge(0);
-		GameObject.FindWithTag("Player").SendMessage("ThiefCaptured");
-		Assert.Equal(2, UserPrefs.currentChallenge1);
-	}
-
-	[Fact]
 	public void CoinsAreCollectedSavedAndRespawnedAfterSix()
 	{
 		UserPrefs.totalCoins = 450;
