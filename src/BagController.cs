@@ -7,7 +7,6 @@ using UnityEngine;
 public class BagController : MonoBehaviour
 {
 	private bool isCarried;
-	private Transform mouth;
 
 	void OnTriggerEnter(Collider obj)
 	{
@@ -34,20 +33,13 @@ public class BagController : MonoBehaviour
 		}
 	}
 
-	// Held in the dog's mouth while carried.
-	void LateUpdate()
-	{
-		if (isCarried)
-		{
-			transform.position = mouth.position;
-			transform.rotation = mouth.rotation;
-		}
-	}
-
+	// Put in the dog's mouth, as its child, so it goes where the mouth goes while carried.
 	public void AttachBag()
 	{
-		mouth = GameObject.FindWithTag(Tags.player).GetComponent<PlayerController>().mouth;
+		Transform mouth = GameObject.FindWithTag(Tags.player).GetComponent<PlayerController>().mouth;
 		transform.SetParent(mouth);
+		transform.position = mouth.position;
+		transform.rotation = mouth.rotation;
 		isCarried = true;
 		Variables.pickedItem = gameObject;
 	}
