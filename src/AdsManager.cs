@@ -65,7 +65,7 @@ public class AdsManager : SingeltonBase<AdsManager> {
 
 				if(gameLaunch)
 				{
-
+					gameLaunch = false;
 					UserPrefs.Load();
 				}
 			
@@ -124,7 +124,9 @@ public class AdsManager : SingeltonBase<AdsManager> {
 				}
 				if(!UserPrefs.isIgnoreAds)
 				{
-				SessionAdsTimer=5;
+				// The countdown starts when the overlay appears and then runs down to the ad.
+				if(Ads_Obj.GetComponent<CanvasGroup>().alpha==0)
+					SessionAdsTimer=5;
 				Ads_Obj.GetComponent<CanvasGroup>().alpha=1;
 				Ads_label.GetComponent<Text>().text=SessionAdsTimer.ToString();
 				}
@@ -179,8 +181,10 @@ public class AdsManager : SingeltonBase<AdsManager> {
 
 	public void ShowMopubAdOnLevelEnd() {
 		Debug.Log ("CurrentLevel" + UserPrefs.currentLevel);
+		if( UserPrefs.isIgnoreAds == false ){
 		MoPubAndroid.ShowInterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
 		Debug.Log (" Show Mopub Add YOUR_INTERSTITIAL_AD_UNIT_ID");
+		}
 
 	}
 
@@ -242,6 +246,7 @@ public class AdsManager : SingeltonBase<AdsManager> {
 		if(!UserPrefs.isIgnoreAds  )
 		{
 			MoPubAndroid.DestroyBanner ("");
+			UserPrefs.isBannerAdsCreated = false;
 		}
 	}
 	

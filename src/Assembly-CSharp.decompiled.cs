@@ -46,6 +46,8 @@ public class fadeOutText : MonoBehaviour
 
 	private void Update()
 	{
+		if (fadeOut && color.a > minAlpha)
+			FadeOut();
 		GetComponent<Renderer>().material.color = color;
 	}
 

@@ -11,7 +11,7 @@ public class LevelExitListener : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		manager = GameObject.Find("Manager");
-		if(gameObject.name.Equals("btnCancel")) {
+		if(gameObject.name.Equals("btn_Cancel")) {
 			SingeltonBase<SubMenuManager>.Instance.EnableBackground();
 		}
 		if (name.Equals ("btn_Restart")) {

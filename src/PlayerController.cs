@@ -220,7 +220,7 @@ public class PlayerController : Player {
         if (!isBusy)
         {
             float unlockTime = 2.8f;
-            isBusy = false;
+            isBusy = true;
             playerAnimation.GrabAnimation();
             Invoke("SetFree", unlockTime);
         }
@@ -238,7 +238,7 @@ public class PlayerController : Player {
 		if (!isBusy) 
 		{
 			float unlockTime = 2.8f;
-			isBusy = false;
+			isBusy = true;
 			playerAnimation.GrabAnimation();
 			Invoke("SetFree", unlockTime);
 		}

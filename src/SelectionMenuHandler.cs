@@ -291,8 +291,9 @@ public class SelectionMenuHandler : MonoBehaviour {
 		} else if (this.name.Equals ("rem_acc")) {
             //Code added to remove accessories button
 			prev = GameObject.Find("prev");
-			// After the reset the accessory index is -1, the first position, so prev is hidden
-			// unless the dog category is selected; the dog category keeps its own prev state.
+			next = GameObject.Find("next");
+			// After the reset the accessory index is -1, the first position, so prev is hidden and
+			// next shown unless the dog category is selected; the dog category keeps its own arrows.
 			btn_Cat = GameObject.Find("btn_Cat");
 			
 			Toggle c_toggle = null;
@@ -305,6 +306,9 @@ public class SelectionMenuHandler : MonoBehaviour {
 					prev.GetComponent<CanvasGroup>().alpha = 0.0f;
 					prev.GetComponent<CanvasGroup>().interactable = false;
 					prev.GetComponent<CanvasGroup>().blocksRaycasts = false;
+					next.GetComponent<CanvasGroup>().alpha = 1.0f;
+					next.GetComponent<CanvasGroup>().interactable = true;
+					next.GetComponent<CanvasGroup>().blocksRaycasts = true;
 				}
 			}
             

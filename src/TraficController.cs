@@ -175,6 +175,8 @@ public class TraficController : MonoBehaviour
                         gameObject.GetComponent<Rigidbody>().isKinematic = true;
 
                     }
+                    // The route is over: the car stops steering, so the waypoint index is not read again.
+                    enabled = false;
                 }
                 else
                 {

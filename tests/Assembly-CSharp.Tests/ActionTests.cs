@@ -74,12 +74,15 @@ public class ActionTests : HostTest
 		EngineHost.Run(0.2f);
 		Assert.True(dog.position.z > 0f);
 
-		float z = dog.position.z;
-		Dog.Grab();
-		EngineHost.Run(2.7f);
-		Assert.Equal(z, dog.position.z);
-		EngineHost.Run(0.2f);
-		Assert.True(dog.position.z > z);
+		foreach (Action action in new Action[] { Dog.Grab, Dog.DropBag, Dog.DefuseBomb })
+		{
+			float z = dog.position.z;
+			action();
+			EngineHost.Run(2.7f);
+			Assert.Equal(z, dog.position.z);
+			EngineHost.Run(0.2f);
+			Assert.True(dog.position.z > z);
+		}
 
 		Stick.position = new Vector2(0f, 0f);
 		BoxCollider body = Dog.GetComponent<BoxCollider>();
@@ -313,6 +316,7 @@ public class ActionTests : HostTest
 		car = Car("Thief", new Vector3(0f, 0f, 100f), new Vector3(0f, 0f, 150f));
 		EngineHost.Step();
 		Assert.True(car.GetComponent<Rigidbody>().isKinematic);
+		Assert.DoesNotContain("Error", Logged(() => EngineHost.Run(0.1f)));
 
 		car = Car("Untagged", Vector3.zero, new Vector3(0f, 0f, 1000f));
 		car.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 5f);

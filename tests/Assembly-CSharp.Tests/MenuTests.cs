@@ -311,10 +311,12 @@ public class MenuTests : HostTest
 		Assert.True(sounds.musicSource.isPlaying);
 		Assert.Equal("menu", sounds.musicSource.clip.name);
 
-		sounds.musicSource.Stop();
 		UserPrefs.isMusic = false;
 		UserPrefs.Save();
 		UserPrefs.isMusic = true;
+		EngineHost.Reset();
+		Prefab("uGUIMenus/MainMenu", "MainMenu");
+		sounds = Sounds();
 		Make<SwitchScene>("SwitchScene");
 		EngineHost.Step();
 		Assert.False(sounds.musicSource.isPlaying);
@@ -324,6 +326,7 @@ public class MenuTests : HostTest
 	public void AdsDoWhatEachStateAsks()
 	{
 		AdsManager ads = SingeltonBase<AdsManager>.Instance;
+		EngineHost.Step();
 		UserPrefs.isAmazonBuild = true;
 		UserPrefs.totalCoins = 40;
 		UserPrefs.Save();
@@ -342,7 +345,17 @@ public class MenuTests : HostTest
 		string log = Logged(() => { ads.gameObject.SendMessage("showBannnerAds"); ads.gameObject.SendMessage("showBannnerAds"); });
 		Assert.Single(log.Split('\n'), line => line.Contains("CreateBanner"));
 
+		Game.ChangeState(State.GAMEPLAY);
+		Make<Text>("lbl_Ads_timer");
+		Make<CanvasGroup>("Ads_Obj").alpha = 0f;
+		MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.LOADED;
+		Func<string> countDown = () => Logged(() => { for (int i = 0; i < 6; i++) ads.gameObject.SendMessage("ShowGamePlayAds"); });
+		Assert.Single(countDown().Split('\n'), line => line.Contains("ShowInterstitialAd"));
+
 		ads.removeAds();
+		Assert.DoesNotContain("ShowInterstitialAd", countDown());
+		Game.ChangeState(State.PAUSED);
+		Assert.DoesNotContain("ShowInterstitialAd", Logged(ads.DisplayAd));
 		UserPrefs.isIgnoreAds = false;
 		UserPrefs.Load();
 		Assert.True(UserPrefs.isIgnoreAds);
